@@ -44,6 +44,7 @@ namespace TestResultsReader
 		public virtual TestResultsDataInt load(string resultsFileName)
 		{
 			LegacyResultsFile resFile = new LegacyResultsFile(resultsFileName);
+			_lastTestResultsFileName = resultsFileName;
 			return resFile;
 		}
 
@@ -81,7 +82,7 @@ namespace TestResultsReader
 				return "";
 			}
 
-			resultsFiles = resultsDir.GetFiles(FileName.ResultsExtension);
+			resultsFiles = resultsDir.GetFiles("*" + FileName.ResultsExtension);
 
 			if (resultsFiles != null)
 			{

@@ -533,9 +533,9 @@ namespace TestResultsReader
 			{
 				string filename = "";
 
-					if (_resultsFileName != "" && _resultsFileName.LastIndexOf('\\') != -1 )
+					if (_resultsFileName != "" && _resultsFileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar) != -1 )
 					{
-						filename = _resultsFileName.Substring(_resultsFileName.LastIndexOf('\\')+1);
+						filename = _resultsFileName.Substring(_resultsFileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
 					}
 				return filename;
 			}
