@@ -1140,6 +1140,9 @@ namespace TestResultsReader
 			if (temp_ResultsSectionOffset == -1 || resultSectionIndex != temp_ResultSectionIndex)
 			{
 				temp_ResultSectionIndex = resultSectionIndex;
+				temp_ResultsSectionFormatTable = temp_ResultSectionIndexedTable = temp_FormatNumFamilies = -1;
+				temp_FormatMeasurementNamesOffsetn = new int[]{- 1, - 1, - 1};
+				_lastFamilyIndex = _lastCharacteristicIndex = _lastMeasurementIndex = -1;
 				int resultsSectionOffset = _RESULT_SECTION_OFFSETS_OFFSET + ((resultSectionIndex - 1) * CDataSizeEnum.LONG.SizeInBytes);
 				_resultsBufferUtil.position(resultsSectionOffset);
 				temp_ResultsSectionOffset = _resultsBufferUtil.getLong();
@@ -1287,7 +1290,6 @@ namespace TestResultsReader
 		{
 			if (temp_ResultSectionIndexedTable == -1 || resultSectionIndex != temp_ResultSectionIndex)
 			{
-				temp_ResultSectionIndex = resultSectionIndex;
 				CDataByteBufferUtil tempBufferUtil = _resultsBufferUtil;
 				int tempResultsSectionOffset = getResultsSectionOffset(resultSectionIndex);
 				tempBufferUtil.position(tempResultsSectionOffset + _RESULTS_SECTION_INDEXED_TABLE_OFFSET);
@@ -1660,7 +1662,6 @@ namespace TestResultsReader
 		{
 			if (temp_FormatNumFamilies == -1 || resultSectionIndex != temp_ResultSectionIndex)
 			{
-				temp_ResultSectionIndex = resultSectionIndex;
 				int resultsSectionFormatTable = getResultsSectionFormatTable(resultSectionIndex);
 				_resultsBufferUtil.position(resultsSectionFormatTable + _FORMAT_NUM_FAMILIES_OFFSET);
 				temp_FormatNumFamilies = _resultsBufferUtil.getUnsignedShort();
