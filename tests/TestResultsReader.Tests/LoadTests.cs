@@ -21,6 +21,60 @@ namespace TestResultsReader.Tests
 		}
 
 		[Fact]
+		public void LoadReadsTheReportCadFromTheSeparateFileNamedInTheHeader()
+		{
+			ResFile file = ResFile.Sample();
+			file.ReportCadFileName = "board.cad";
+			file.BoardName = "Separate";
+			string path = file.Write(ResFile.NewFolder(), "board.res");
+
+			LegacyResultsFile data = (LegacyResultsFile)new TestResults().load(path);
+
+			Assert.True(data.IsRptCadFileOpen);
+			Assert.Equal("board.cad", data.ReportCadFileName);
+			Assert.Equal("Separate", data.BoardName);
+			Assert.Equal("R1", ((JointResults)data.JointResultsAll[2]).ComponentResults.Name);
+		}
+
+		[Fact]
+		public void MissingReportCadFileLeavesTheHeaderReadable()
+		{
+			ResFile file = ResFile.Sample();
+			file.ReportCadFileName = "missing.cad";
+			string folder = ResFile.NewFolder();
+			string path = file.Write(folder, "board.res");
+			File.Delete(Path.Combine(folder, "missing.cad"));
+
+			LegacyResultsFile data = (LegacyResultsFile)new TestResults().load(path);
+
+			Assert.True(data.IsOpen);
+			Assert.False(data.IsRptCadFileOpen);
+			Assert.Equal("Panel-A", data.PanelName);
+		}
+
+		[Fact]
+		public void MissingResultsFileIsNotOpen()
+		{
+			string path = Path.Combine(ResFile.NewFolder(), "none.res");
+
+			Assert.False(((LegacyResultsFile)new TestResults().load(path)).IsOpen);
+		}
+
+		[Fact]
+		public void UnLoadClosesTheFileAndItsReportCad()
+		{
+			TestResults testResults = new TestResults();
+			LegacyResultsFile data = (LegacyResultsFile)testResults.load(ResFile.Sample().Write(ResFile.NewFolder(), "board.res"));
+			Assert.True(data.IsOpen);
+			Assert.True(data.IsRptCadFileOpen);
+
+			testResults.unLoad(data);
+
+			Assert.False(data.IsOpen);
+			Assert.False(data.IsRptCadFileOpen);
+		}
+
+		[Fact]
 		public void LoadByPanelAndBoardTakesTheNewestMatchingFileInResroot()
 		{
 			string folder = ResFile.NewFolder();

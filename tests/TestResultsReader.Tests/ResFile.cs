@@ -193,6 +193,12 @@ namespace TestResultsReader.Tests
 			return folder;
 		}
 
+		/// <summary>Writes the file into a new folder and loads it as a caller does.</summary>
+		public LegacyResultsFile Load()
+		{
+			return (LegacyResultsFile)new TestResults().load(Write(NewFolder(), "board.res"));
+		}
+
 		/// <summary>Writes the file into folder and returns its full path.</summary>
 		public string Write(string folder, string fileName)
 		{

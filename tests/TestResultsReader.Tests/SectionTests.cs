@@ -19,7 +19,7 @@ namespace TestResultsReader.Tests
 				section.Joints.Add(joint);
 			}
 			file.Sections.Add(section);
-			LegacyResultsFile data = (LegacyResultsFile)new TestResults().load(file.Write(ResFile.NewFolder(), "two.res"));
+			LegacyResultsFile data = file.Load();
 
 			ArrayList joints = data.JointResultsAll;
 
