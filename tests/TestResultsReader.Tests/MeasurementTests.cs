@@ -60,6 +60,14 @@ namespace TestResultsReader.Tests
 		}
 
 		[Fact]
+		public void StatisticalProcessControlItemIsNeverDefective()
+		{
+			Measurement measurement = OnlyMeasurement(3, new ResFile.Item(1, 1, 0, 250), false, new ResFile.Measurement("M", 1, 0, 0));
+
+			Assert.False(measurement.Defective);
+		}
+
+		[Fact]
 		public void SliceFlagTakesTheFirstValueAsSliceNumber()
 		{
 			JointResults joint = FirstJoint(32, new ResFile.Item(1, 1, 0, 3, 4096), false, new ResFile.Measurement("Count", 1, 0, 0), new ResFile.Measurement("Volume", 4, 0, 4));

@@ -1450,7 +1450,7 @@ namespace TestResultsReader
 				short family = _resultsBufferUtil.getUnsignedChar();
 				short characteristicTable = _resultsBufferUtil.getUnsignedChar();
 				short resultSize = _resultsBufferUtil.getUnsignedChar();
-				short defDegree = _resultsBufferUtil.getUnsignedChar();
+				short defDegree = (short) (size >= resultsIndexItem.StatisticalProcessControlSize ? _resultsBufferUtil.getUnsignedChar() : 0);
 
 				sbyte headerSize = (sbyte) (size >= resultsIndexItem.StatisticalProcessControlSize ? 4 : 3);
 
