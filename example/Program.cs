@@ -13,13 +13,14 @@ namespace Example
 		{
 			TestResults testResults = new TestResults();
 			LegacyResultsFile data;
+			int boardNumber;
 			if (args.Length == 1)
 			{
 				data = (LegacyResultsFile)testResults.load(System.IO.Path.GetFullPath(args[0]));
 			}
-			else if (args.Length == 2)
+			else if (args.Length == 2 && int.TryParse(args[1], out boardNumber))
 			{
-				data = (LegacyResultsFile)testResults.load(args[0], int.Parse(args[1]));
+				data = (LegacyResultsFile)testResults.load(args[0], boardNumber);
 			}
 			else
 			{

@@ -56,8 +56,13 @@ namespace TestResultsReader.Tests
 		public void MissingResultsFileIsNotOpen()
 		{
 			string path = Path.Combine(ResFile.NewFolder(), "none.res");
+			TestResults testResults = new TestResults();
 
-			Assert.False(((LegacyResultsFile)new TestResults().load(path)).IsOpen);
+			LegacyResultsFile data = (LegacyResultsFile)testResults.load(path);
+
+			Assert.False(data.IsOpen);
+			Assert.False(data.IsRptCadFileOpen);
+			testResults.unLoad(data);
 		}
 
 		[Fact]

@@ -35,6 +35,7 @@ namespace TestResultsReader.Tests
 		[Theory]
 		[InlineData(1, 0, 0, 200.0, 200f, "")]
 		[InlineData(2, 1, 1, 1234.0, 123.4f, "Mils")]
+		[InlineData(2, 1, 1, -1234.0, -123.4f, "Mils")]
 		[InlineData(66, 2, 2, 65535.0, 655.35f, "Mils2")]
 		[InlineData(4, 3, 3, 123456.0, 123.456f, "mm")]
 		[InlineData(132, 1, 4, 2.5, 0.25f, "Mils3")]

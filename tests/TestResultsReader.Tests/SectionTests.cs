@@ -43,5 +43,17 @@ namespace TestResultsReader.Tests
 			Assert.Equal(new int[] { 1, 1, 2 }, families["Resistor"]);
 			Assert.Equal(new int[] { 2, 1, 1 }, families["Bga"]);
 		}
+
+		[Fact]
+		public void SectionsSharingAFormatListEachNameOnce()
+		{
+			ResFile file = ResFile.Sample();
+			file.Sections.Add(ResFile.Sample().Sections[0]);
+			LegacyResultsFile data = file.Load();
+
+			Assert.Equal(2, data.getResultsSectionFamilyNames().Count);
+			Assert.Single(data.getResultsSectionCharacteristicNames(1));
+			Assert.Equal(2, data.getResultsSectionMeasurementNames(1).Count);
+		}
 	}
 }

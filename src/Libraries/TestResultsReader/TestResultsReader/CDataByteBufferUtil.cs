@@ -15,7 +15,7 @@ namespace TestResultsReader
 		
 		public CDataByteBufferUtil(Stream stream)
 		{
-            _bufferRead = new BinaryReader(stream);
+            _bufferRead = new BinaryReader(stream, System.Text.Encoding.Latin1);
 		}
 		
 		

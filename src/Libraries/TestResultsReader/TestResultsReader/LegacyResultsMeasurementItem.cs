@@ -156,7 +156,7 @@ namespace TestResultsReader
 						}
 						int intLowByteVal=_rawMeasurements[offset++] & 0xff;
 						int intHighByteVal=_rawMeasurements[offset++] & 0xff;
-						int intVal=(intHighByteVal << 8) + intLowByteVal;
+						int intVal=(short) ((intHighByteVal << 8) + intLowByteVal);
 						value=(float) intVal;
 						break;
 

@@ -777,7 +777,7 @@ namespace TestResultsReader
 		{
 			get
 			{
-				return _reportCad.IsOpen;
+				return _reportCad != null && _reportCad.IsOpen;
 			}
 		}
 
@@ -1034,6 +1034,11 @@ namespace TestResultsReader
 			}
 			catch (System.Exception)
 			{
+				if (_randomAccessFileMap != null)
+				{
+					_randomAccessFileMap.Close();
+					_randomAccessFileMap = null;
+				}
 				return null;
 			}
 		}
@@ -1066,7 +1071,7 @@ namespace TestResultsReader
 			}
 
 			// Open the report cad file
-			string resultsPath = resultsFileName.Substring(0, (resultsFileName.LastIndexOf((System.IO.Path.DirectorySeparatorChar.ToString()))) - (0));
+			string resultsPath = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(resultsFileName));
 			openReportCadFile(resultsPath);
 		}
 
@@ -1125,7 +1130,10 @@ namespace TestResultsReader
 			_resultsBufferUtil = null;
 
 			// Close report cad
-			_reportCad.close();
+			if (_reportCad != null)
+			{
+				_reportCad.close();
+			}
 		}
 
 		/// <summary>
@@ -1499,7 +1507,7 @@ namespace TestResultsReader
 				for (int familyIndex = 1; familyIndex <= numFamilies; familyIndex++)
 				{
 					// Note: the table to read is always 1
-					familyIndexTable.Add(getResultsSectionFamilyName(resultSectionIndex, 1, familyIndex), new int[]{resultSectionIndex, 1, familyIndex});
+					familyIndexTable[getResultsSectionFamilyName(resultSectionIndex, 1, familyIndex)] = new int[]{resultSectionIndex, 1, familyIndex};
 				}
 			}
 			return familyIndexTable;
@@ -1558,7 +1566,7 @@ namespace TestResultsReader
 				for (int characteristicIndexN = 1; characteristicIndexN <= formatFamilyTable.NumCharacteristics; characteristicIndexN++)
 				{
 					int characteristicIndex = (int)(formatFamilyTable.StartCharacteristicIndex + (int) characteristicIndexN - 1);
-					characteristicIndexTable.Add(getResultsSectionCharacteristicName(resultSectionIndex, 1, characteristicIndex), new int[]{resultSectionIndex, 1, characteristicIndex});
+					characteristicIndexTable[getResultsSectionCharacteristicName(resultSectionIndex, 1, characteristicIndex)] = new int[]{resultSectionIndex, 1, characteristicIndex};
 				}
 			}
 			return characteristicIndexTable;
@@ -1579,7 +1587,7 @@ namespace TestResultsReader
 				for (int measurementIndexN = 1; measurementIndexN <= formatCharacteristicTable.NumMeas; measurementIndexN++)
 				{
 					int measurementIndex = (int)(formatCharacteristicTable.StartMeasIndex + (int) measurementIndexN - 1);
-					measurementIndexTable.Add(getResultsSectionMeasurementName(resultSectionIndex, 1, measurementIndex), new int[]{resultSectionIndex, 1, measurementIndex});
+					measurementIndexTable[getResultsSectionMeasurementName(resultSectionIndex, 1, measurementIndex)] = new int[]{resultSectionIndex, 1, measurementIndex};
 				}
 			}
 			return measurementIndexTable;
