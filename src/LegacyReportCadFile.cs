@@ -99,11 +99,11 @@ namespace TestResultsReader
                 const int CHECKSUM_OFFSET = _FILE_ID_SIZE;
 
                 _reportCadBufferUtil.position((long)(_cadOffset + CHECKSUM_OFFSET));
-                int aValue = _reportCadBufferUtil.getLong();
-                int bValue = _reportCadBufferUtil.getLong();
-                int cValue = _reportCadBufferUtil.getLong();
+                int size = _reportCadBufferUtil.getLong();
+                int addCheckSum = _reportCadBufferUtil.getLong();
+                int xorCheckSum = _reportCadBufferUtil.getLong();
 
-                LegacyCheckSum checkSum = new LegacyCheckSum(aValue, bValue, cValue);
+                LegacyCheckSum checkSum = new LegacyCheckSum(size, addCheckSum, xorCheckSum);
                 return checkSum;
             }
 
@@ -325,10 +325,10 @@ namespace TestResultsReader
                 if (_layerNameTable == null)
                 {
                     _reportCadBufferUtil.position((long)(_cadOffset + _LAYER_NAME_TABLE_OFFSET));
-                    int extraMemory = _reportCadBufferUtil.getLong();
+                    int numNames = _reportCadBufferUtil.getLong();
                     int indexOffset = _reportCadBufferUtil.getLong();
                     int dictionaryOffset = _reportCadBufferUtil.getLong();
-                    _layerNameTable = new LegacyNameTable(extraMemory, indexOffset, dictionaryOffset);
+                    _layerNameTable = new LegacyNameTable(numNames, indexOffset, dictionaryOffset);
                 }
                 return _layerNameTable;
             }
@@ -342,10 +342,10 @@ namespace TestResultsReader
                 if (_packageNameTable == null)
                 {
                     _reportCadBufferUtil.position((long)(_cadOffset + _PACKAGE_NAME_TABLE_OFFSET));
-                    int extraMemory = _reportCadBufferUtil.getLong();
+                    int numNames = _reportCadBufferUtil.getLong();
                     int indexOffset = _reportCadBufferUtil.getLong();
                     int dictionaryOffset = _reportCadBufferUtil.getLong();
-                    _packageNameTable = new LegacyNameTable(extraMemory, indexOffset, dictionaryOffset);
+                    _packageNameTable = new LegacyNameTable(numNames, indexOffset, dictionaryOffset);
                 }
                 return _packageNameTable;
             }
@@ -358,10 +358,10 @@ namespace TestResultsReader
                 if (_componentNameTable == null)
                 {
                     _reportCadBufferUtil.position((long)(_cadOffset + _COMPONENT_NAME_TABLE_OFFSET));
-                    int extraMemory = _reportCadBufferUtil.getLong();
+                    int numNames = _reportCadBufferUtil.getLong();
                     int indexOffset = _reportCadBufferUtil.getLong();
                     int dictionaryOffset = _reportCadBufferUtil.getLong();
-                    _componentNameTable = new LegacyNameTable(extraMemory, indexOffset, dictionaryOffset);
+                    _componentNameTable = new LegacyNameTable(numNames, indexOffset, dictionaryOffset);
                 }
                 return _componentNameTable;
             }
@@ -374,10 +374,10 @@ namespace TestResultsReader
                 if (_pinNameTable == null)
                 {
                     _reportCadBufferUtil.position((long)(_cadOffset + _PIN_NAME_TABLE_OFFSET));
-                    int extraMemory = _reportCadBufferUtil.getLong();
+                    int numNames = _reportCadBufferUtil.getLong();
                     int indexOffset = _reportCadBufferUtil.getLong();
                     int dictionaryOffset = _reportCadBufferUtil.getLong();
-                    _pinNameTable = new LegacyNameTable(extraMemory, indexOffset, dictionaryOffset);
+                    _pinNameTable = new LegacyNameTable(numNames, indexOffset, dictionaryOffset);
                 }
                 return _pinNameTable;
             }
@@ -390,10 +390,10 @@ namespace TestResultsReader
                 if (_algorithmFamilyNameTable == null)
                 {
                     _reportCadBufferUtil.position((long)(_cadOffset + _ALGORITHM_FAMILY_NAME_TABLE_OFFSET));
-                    int extraMemory = _reportCadBufferUtil.getLong();
+                    int numNames = _reportCadBufferUtil.getLong();
                     int indexOffset = _reportCadBufferUtil.getLong();
                     int dictionaryOffset = _reportCadBufferUtil.getLong();
-                    _algorithmFamilyNameTable = new LegacyNameTable(extraMemory, indexOffset, dictionaryOffset);
+                    _algorithmFamilyNameTable = new LegacyNameTable(numNames, indexOffset, dictionaryOffset);
                 }
                 return _algorithmFamilyNameTable;
             }
@@ -407,10 +407,10 @@ namespace TestResultsReader
                 {
                     int offset = ExtensionHeaderOffset;
                     _reportCadBufferUtil.position((long)(_cadOffset + offset));
-                    int extraMemory = _reportCadBufferUtil.getLong();
+                    int numNames = _reportCadBufferUtil.getLong();
                     int indexOffset = _reportCadBufferUtil.getLong();
                     int dictionaryOffset = _reportCadBufferUtil.getLong();
-                    _materialIdNameTable = new LegacyNameTable(extraMemory, indexOffset,
+                    _materialIdNameTable = new LegacyNameTable(numNames, indexOffset,
                                                                dictionaryOffset);
                 }
                 return _materialIdNameTable;
@@ -527,9 +527,9 @@ namespace TestResultsReader
                              ((i - 1) * LegacyLayerItem.sizeOf());
                 _reportCadBufferUtil.position((long)(_cadOffset + offset));
                 int layerNameIndex = _reportCadBufferUtil.getLong();
-                int configPad = _reportCadBufferUtil.getUnsignedShort();
-                int componentCount = _reportCadBufferUtil.getUnsignedShort();
-                _layer = new LegacyLayerItem(layerNameIndex, configPad, componentCount);
+                int numComponents = _reportCadBufferUtil.getUnsignedShort();
+                int firstComponentIndex = _reportCadBufferUtil.getUnsignedShort();
+                _layer = new LegacyLayerItem(layerNameIndex, numComponents, firstComponentIndex);
                 _lastLayerIndex = i;
             }
             return _layer;
@@ -589,8 +589,8 @@ namespace TestResultsReader
                 _reportCadBufferUtil.position((long)(_cadOffset + offset));
                 int componentIndex = _reportCadBufferUtil.getUnsignedShort();
                 int pinNameIndex = _reportCadBufferUtil.getLong();
-                int algorithmFamilyNameIndex = _reportCadBufferUtil.getUnsignedShort();
-                short configPad = _reportCadBufferUtil.getUnsignedChar();
+                int degreesOrientation = _reportCadBufferUtil.getUnsignedShort();
+                short legacySubtype = _reportCadBufferUtil.getUnsignedChar();
                 if (flag)
                 {
                     int xInPixels = _reportCadBufferUtil.getLong();
@@ -599,14 +599,14 @@ namespace TestResultsReader
                     int lengthInPixels = _reportCadBufferUtil.getLong();
                     short shape = _reportCadBufferUtil.getUnsignedChar();
                     _pin = new LegacyPinItem(componentIndex, pinNameIndex,
-                                             algorithmFamilyNameIndex, configPad,
+                                             degreesOrientation, legacySubtype,
                                              xInPixels, yInPixels, widthInPixels,
                                              lengthInPixels, shape);
                 }
                 else
                 {
                     _pin = new LegacyPinItem(componentIndex, pinNameIndex,
-                                             algorithmFamilyNameIndex, configPad);
+                                             degreesOrientation, legacySubtype);
                 }
                 _lastPinIndex = i;
             }

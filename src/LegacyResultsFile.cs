@@ -1456,7 +1456,7 @@ namespace TestResultsReader
 				long offset = _resultsBufferUtil.position();
 
 				short family = _resultsBufferUtil.getUnsignedChar();
-				short characteristicTable = _resultsBufferUtil.getUnsignedChar();
+				short characteristic = _resultsBufferUtil.getUnsignedChar();
 				short resultSize = _resultsBufferUtil.getUnsignedChar();
 				short defDegree = (short) (size >= resultsIndexItem.StatisticalProcessControlSize ? _resultsBufferUtil.getUnsignedChar() : 0);
 
@@ -1472,7 +1472,7 @@ namespace TestResultsReader
 					values = _resultsBufferUtil.getRawBytes(measurementValueSize);
 				}
 
-				LegacyResultsMeasurementItem newResultsMeasurementItem = new LegacyResultsMeasurementItem(family, characteristicTable, resultSize, defDegree, values);
+				LegacyResultsMeasurementItem newResultsMeasurementItem = new LegacyResultsMeasurementItem(family, characteristic, resultSize, defDegree, values);
 
 				if (size == 0)
 				{
@@ -1885,12 +1885,12 @@ namespace TestResultsReader
 				int resultsSectionFormatTable = getResultsSectionFormatTable(resultSectionIndex);
 				int formatFamilyTableOffset = getFormatFamilyTableOffset(resultSectionIndex);
 				_resultsBufferUtil.position(resultsSectionFormatTable + formatFamilyTableOffset + ((familyIndex - 1) * LegacyFormatFamily.sizeOf()));
-				int formatNumCharacteristics = _resultsBufferUtil.getUnsignedShort();
 				int startCharacteristicIndex = _resultsBufferUtil.getUnsignedShort();
-				int formatAlgorithmIndex = _resultsBufferUtil.getUnsignedShort();
+				int numCharacteristics = _resultsBufferUtil.getUnsignedShort();
 				int startAlgorithmIndex = _resultsBufferUtil.getUnsignedShort();
+				int numAlgorithms = _resultsBufferUtil.getUnsignedShort();
 
-				_family = new LegacyFormatFamily(formatNumCharacteristics, startCharacteristicIndex, formatAlgorithmIndex, startAlgorithmIndex);
+				_family = new LegacyFormatFamily(startCharacteristicIndex, numCharacteristics, startAlgorithmIndex, numAlgorithms);
 				_lastResultSectionIndex = resultSectionIndex;
 				_lastFamilyIndex = familyIndex;
 			}
@@ -1913,11 +1913,11 @@ namespace TestResultsReader
 				int resultsSectionFormatTable = getResultsSectionFormatTable(resultSectionIndex);
 				int formatCharacteriticsTableOffset = getFormatCharacteriticsTableOffset(resultSectionIndex);
 				_resultsBufferUtil.position(resultsSectionFormatTable + formatCharacteriticsTableOffset + ((characteristicIndex - 1) * LegacyFormatCharacteristic.sizeOf()));
-				int formatNumMeasurements = _resultsBufferUtil.getUnsignedShort();
+				int startMeasurementIndex = _resultsBufferUtil.getUnsignedShort();
+				short numMeasurements = _resultsBufferUtil.getUnsignedChar();
 				short characteristicFlags = _resultsBufferUtil.getUnsignedChar();
-				short measurementIndex = _resultsBufferUtil.getUnsignedChar();
 				short algorithmIndex = _resultsBufferUtil.getUnsignedChar();
-				_characteristic = new LegacyFormatCharacteristic(formatNumMeasurements, characteristicFlags, measurementIndex, algorithmIndex);
+				_characteristic = new LegacyFormatCharacteristic(startMeasurementIndex, numMeasurements, characteristicFlags, algorithmIndex);
 				_lastResultSectionIndex = resultSectionIndex;
 				_lastCharacteristicIndex = characteristicIndex;
 			}
@@ -1939,10 +1939,10 @@ namespace TestResultsReader
 				int resultsSectionFormatTable = getResultsSectionFormatTable(resultsSectionIndex);
 				int formatMeasurementsTableOffset = getFormatMeasurementsTableOffset(resultsSectionIndex);
 				_resultsBufferUtil.position(resultsSectionFormatTable + formatMeasurementsTableOffset + ((measurementIndex - 1) * LegacyFormatMeasurement.sizeOf()));
-				short measurementUnits = _resultsBufferUtil.getUnsignedChar();
-				short measurementSize = _resultsBufferUtil.getUnsignedChar();
 				short measurementType = _resultsBufferUtil.getUnsignedChar();
-				_measurement = new LegacyFormatMeasurement(measurementUnits, measurementSize, measurementType);
+				short measurementDivideBy = _resultsBufferUtil.getUnsignedChar();
+				short measurementUnits = _resultsBufferUtil.getUnsignedChar();
+				_measurement = new LegacyFormatMeasurement(measurementType, measurementDivideBy, measurementUnits);
 				_lastResultSectionIndex = resultsSectionIndex;
 				_lastMeasurementIndex = measurementIndex;
 			}
@@ -1978,7 +1978,7 @@ namespace TestResultsReader
 
 			int jointX = reportCadPinData.XInPixels;
 			int jointY = reportCadPinData.YInPixels;
-			short jointDevice = reportCadPinData.LegacySubtype;
+			short jointSubtype = reportCadPinData.LegacySubtype;
 			int jointWidth = reportCadPinData.WidthInPixels;
 			int jointLength = reportCadPinData.LengthInPixels;
 			short jointShape = reportCadPinData.Shape;
@@ -1993,7 +1993,7 @@ namespace TestResultsReader
 			if (!isDefective || (isDefective && jointDefective != false))
 			{
 				ComponentResults componentResults = new ComponentResults(componentName, boardSide, packageName, algorithmFamilyName, componentX, componentY, componentWidth, componentLength, componentShape, numJoints);
-				jointResults = new JointResults(this, sortedJointNumber, resultsSectionIndex, pinName, componentResults, jointDevice, jointX, jointY, jointWidth, jointLength, jointShape, jointOrientationDegrees, jointDefective);
+				jointResults = new JointResults(this, sortedJointNumber, resultsSectionIndex, pinName, componentResults, jointSubtype, jointX, jointY, jointWidth, jointLength, jointShape, jointOrientationDegrees, jointDefective);
 			}
 			return jointResults;
 		}

@@ -6,7 +6,7 @@ namespace TestResultsReader
 	/// </summary>
 	public interface TestResultsInt
 	{
-		TestResultsDataInt load(string s, int i);
+		TestResultsDataInt load(string panelName, int boardNumber);
 
 	    void unLoad(TestResultsDataInt testresultsdataint);
 	}
