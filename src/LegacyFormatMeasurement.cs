@@ -15,24 +15,24 @@ namespace TestResultsReader
 		private short _convertToFloat;
 		private short _offset;
 
-		private const short _MEAS_BYTE = (short) 0;
-		private const short _MEAS_INT = (short) 1;
-		private const short _MEAS_WORD = (short) 2;
-		private const short _MEAS_LONG = (short) 3;
-		private const short _MEAS_FLOAT = (short) 4;
+		private const short _MEAS_BYTE = 0;
+		private const short _MEAS_INT = 1;
+		private const short _MEAS_WORD = 2;
+		private const short _MEAS_LONG = 3;
+		private const short _MEAS_FLOAT = 4;
 
-		private const short _MEAS_TYPE_BYTE = (short) 1;
-		private const short _MEAS_TYPE_INT = (short) 2;
-		private const short _MEAS_TYPE_WORD = (short) 66;
-		private const short _MEAS_TYPE_LONG = (short) 4;
-		private const short _MEAS_TYPE_FLOAT = (short) 132;
-		private const short _MEAS_TYPE_SIZE = (short) 15;
+		private const short _MEAS_TYPE_BYTE = 1;
+		private const short _MEAS_TYPE_INT = 2;
+		private const short _MEAS_TYPE_WORD = 66;
+		private const short _MEAS_TYPE_LONG = 4;
+		private const short _MEAS_TYPE_FLOAT = 132;
+		private const short _MEAS_TYPE_SIZE = 15;
 
 
-		private const short _MEAS_DIVIDE_BY_1 = (short) 0;
-		private const short _MEAS_DIVIDE_BY_10 = (short) 1;
-		private const short _MEAS_DIVIDE_BY_100 = (short) 2;
-		private const short _MEAS_DIVIDE_BY_1000 = (short) 3;
+		private const short _MEAS_DIVIDE_BY_1 = 0;
+		private const short _MEAS_DIVIDE_BY_10 = 1;
+		private const short _MEAS_DIVIDE_BY_100 = 2;
+		private const short _MEAS_DIVIDE_BY_1000 = 3;
 
 		private const int _MEAS_UNITS_NONE = 0;
 		private const int _MEAS_UNITS_MILS = 1;

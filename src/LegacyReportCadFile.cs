@@ -96,9 +96,7 @@ namespace TestResultsReader
         {
             get
             {
-                const int CHECKSUM_OFFSET = _FILE_ID_SIZE;
-
-                _reportCadBufferUtil.position((long)(_cadOffset + CHECKSUM_OFFSET));
+                _reportCadBufferUtil.position((long)(_cadOffset + _CHECKSUM_OFFSET));
                 int size = _reportCadBufferUtil.getLong();
                 int addCheckSum = _reportCadBufferUtil.getLong();
                 int xorCheckSum = _reportCadBufferUtil.getLong();
@@ -465,7 +463,7 @@ namespace TestResultsReader
                     _reportCadBufferUtil = new CDataByteBufferUtil(cadStream);
                 }
             }
-            catch(Exception ex) { }
+            catch(Exception) { }
         }
 
         public System.IO.Stream CreateMMFFileReadStream(string filename)
@@ -479,11 +477,11 @@ namespace TestResultsReader
                 System.IO.Stream mappedStream = _randomAccessFileMap.MapView(MapAccess.FileMapRead, 0, fileLen);
                 return mappedStream;
             }
-            catch (Winterdom.IO.FileMap.FileMapIOException ex1)
+            catch (Winterdom.IO.FileMap.FileMapIOException)
             {
                 return null;
             }
-            catch(Exception ex)
+            catch(Exception)
             {
                 return null;
             }
@@ -512,7 +510,7 @@ namespace TestResultsReader
                         _randomAccessFileMap.Close();
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
             }

@@ -1298,10 +1298,9 @@ namespace TestResultsReader
 		{
 			if (temp_ResultSectionIndexedTable == -1 || resultSectionIndex != temp_ResultSectionIndex)
 			{
-				CDataByteBufferUtil tempBufferUtil = _resultsBufferUtil;
-				int tempResultsSectionOffset = getResultsSectionOffset(resultSectionIndex);
-				tempBufferUtil.position(tempResultsSectionOffset + _RESULTS_SECTION_INDEXED_TABLE_OFFSET);
-				temp_ResultSectionIndexedTable = tempBufferUtil.getLong();
+				int resultsSectionOffset = getResultsSectionOffset(resultSectionIndex);
+				_resultsBufferUtil.position(resultsSectionOffset + _RESULTS_SECTION_INDEXED_TABLE_OFFSET);
+				temp_ResultSectionIndexedTable = _resultsBufferUtil.getLong();
 			}
 
 			return temp_ResultSectionIndexedTable;
@@ -1565,7 +1564,7 @@ namespace TestResultsReader
 				LegacyFormatFamily formatFamilyTable = getFormatFamilyTable(resultSectionIndex, familyIndex);
 				for (int characteristicIndexN = 1; characteristicIndexN <= formatFamilyTable.NumCharacteristics; characteristicIndexN++)
 				{
-					int characteristicIndex = (int)(formatFamilyTable.StartCharacteristicIndex + (int) characteristicIndexN - 1);
+					int characteristicIndex = formatFamilyTable.StartCharacteristicIndex + characteristicIndexN - 1;
 					characteristicIndexTable[getResultsSectionCharacteristicName(resultSectionIndex, 1, characteristicIndex)] = new int[]{resultSectionIndex, 1, characteristicIndex};
 				}
 			}
@@ -1586,7 +1585,7 @@ namespace TestResultsReader
 				LegacyFormatCharacteristic formatCharacteristicTable = getFormatCharacteristicTable(resultSectionIndex, characteristicIndex);
 				for (int measurementIndexN = 1; measurementIndexN <= formatCharacteristicTable.NumMeas; measurementIndexN++)
 				{
-					int measurementIndex = (int)(formatCharacteristicTable.StartMeasIndex + (int) measurementIndexN - 1);
+					int measurementIndex = formatCharacteristicTable.StartMeasIndex + measurementIndexN - 1;
 					measurementIndexTable[getResultsSectionMeasurementName(resultSectionIndex, 1, measurementIndex)] = new int[]{resultSectionIndex, 1, measurementIndex};
 				}
 			}
@@ -2071,13 +2070,13 @@ namespace TestResultsReader
 				string familyName = getResultsSectionFamilyName(resultsSectionIndex, 1, formatFamilyIndex);
 				string algorithmName = getResultsSectionAlgorithmName(resultsSectionIndex, algorithmIndex);
 				string characteristicName = getResultsSectionCharacteristicName(resultsSectionIndex, 1, formatCharacteristicIndex);
-				bool defective = (defDegree & 6) != 0 && (characteristicFlags & 2) != 0;
+				bool defective = (defDegree & (LegacyResultsMeasurementItem.DF_REJECT | LegacyResultsMeasurementItem.DF_MARGINAL)) != 0 && (characteristicFlags & LegacyResultsMeasurementItem.CF_DEF) != 0;
 
 				int measurementIndex = characteristicTable.StartMeasIndex;
 
 				short offset = 0;
 
-				if ((characteristicFlags & 32) != 0)
+				if ((characteristicFlags & LegacyResultsMeasurementItem.CF_SLICE) != 0)
 				{
 					LegacyFormatMeasurement formatMeasurement = getFormatMeasurementTable(resultsSectionIndex, measurementIndex);
 					measurementFailCount = (int) resultsMeasurementItemPointer.getValue(formatMeasurement);
